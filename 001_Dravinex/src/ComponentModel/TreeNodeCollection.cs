@@ -43,7 +43,8 @@ namespace Dravinex.ComponentModel
                 throw new ArgumentException("添加的节点的Parent必须为null", "item");
             }
 
-            // The replaced node keeps its Parent value.
+            // The replaced node is detached, as in RemoveItem.
+            Items[index].Parent = null;
             base.SetItem(index, item);
             item.Parent = Owner;
         }

@@ -69,12 +69,9 @@ namespace Dravinex.Utilities
                 }
                 else
                 {
-                    // With an empty builder the last char of the current piece is tested instead,
-                    // so a first relative piece not ending in a separator still gets one put in
-                    // front of it. An empty piece throws here.
-                    var lastChar = sb.Length > 0 ? sb[sb.Length - 1] : path[path.Length - 1];
-
-                    if (Array.IndexOf(PathSeparators, lastChar) == -1)
+                    // A separator goes between the pieces only; a first relative piece gets none in
+                    // front of it.
+                    if (sb.Length > 0 && Array.IndexOf(PathSeparators, sb[sb.Length - 1]) == -1)
                     {
                         sb.Append(Path.DirectorySeparatorChar);
                     }
