@@ -480,6 +480,8 @@ namespace Dravinex.Scaner
                             return;
 
                         AppUtilities.ImportLocalCheckDataByLinkId(linkId);
+                        //盘点模式下保存盘点数据到本地
+                        CheckDataLogger.StartLogger(linkId);
                     }
                     catch
                     {

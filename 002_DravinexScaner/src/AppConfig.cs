@@ -6,7 +6,8 @@ namespace Dravinex.Scaner
         {
             get
             {
-                return "http://wx.scan-service.example";
+                // SCANER_SERVLET_URL points the program at another server, such as one on this machine.
+                return System.Environment.GetEnvironmentVariable("SCANER_SERVLET_URL") ?? "http://wx.scan-service.example";
             }
         }
     }

@@ -60,6 +60,16 @@ namespace Dravinex.Scaner
         public static IList<BarcodeMapper> ImportBarcodeMapperCsv(string filename)
         {
             var result = new List<BarcodeMapper>();
+            var lines = File.ReadAllLines(filename);
+            //第一行为标题，行的前两列为条码与码值，不足两列的行跳过
+            for (int row = 1; row < lines.Length; row++)
+            {
+                var splits = lines[row].Split(',');
+                if (splits.Length > 1)
+                {
+                    result.Add(new BarcodeMapper() { Barcode = splits[0].Trim('"'), UserCode = splits[1].Trim('"') });
+                }
+            }
             return result;
         }
 

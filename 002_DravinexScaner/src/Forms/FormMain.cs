@@ -174,7 +174,7 @@ namespace Dravinex.Scaner.Forms
                 int count = await ServletApi.QueryLinkedAsync(UserSettings.Instance.LinkId, TimeSpan.FromSeconds(60));
                 if (count > 0)
                 {
-
+                    AppState.LinkState = LinkState.Linked;
                     btnBuildId.Text = "关联成功！";
 
                     AppState.ListenState = ListenBarcodeState.Idel;
@@ -569,10 +569,10 @@ namespace Dravinex.Scaner.Forms
             using (FormBarcodeConvert form = new FormBarcodeConvert())
             {
                 form.ShowDialog();
-                if (AppState.SendUserCode)
+                if (!AppState.SendUserCode)
                 {
-                    // PerformClick on a CheckOnClick item toggles it. An enabled inner-code send
-                    // is therefore switched off after the dialog, and CheckedChanged writes false
+                    // PerformClick on a CheckOnClick item toggles it. A disabled inner-code send
+                    // is therefore switched on after the dialog, and CheckedChanged writes true
                     // to AppState.SendUserCode.
                     tsmiSendInnerCode.PerformClick();
                 }
