@@ -124,9 +124,8 @@ namespace Dravinex.Tests
 
                 Click(form, "tsmiQRCode");
                 Item<Button>(form, "btnBuildId").PerformClick();
-                await Ui.Until(() => form.Visible && Item<TextBox>(form, "txtLinkId").Text != oldId);
+                await Ui.Until(() => form.Visible && Item<TextBox>(form, "txtLinkId").Text != oldId && AppState.LinkState == LinkState.PendingLink);
                 Assert.Equal(-1, ServletApi.QueryLinked(oldId));
-                Assert.Equal(LinkState.PendingLink, AppState.LinkState);
                 await StopListening(form);
             });
         }
