@@ -73,12 +73,12 @@ namespace Dravinex.Scaner.Forms
 			// colBarcode
 			// 
 			this.colBarcode.Text = "条形码";
-			this.colBarcode.Width = 300;
+			this.colBarcode.Width = 150;
 			// 
 			// colUserCode
 			// 
 			this.colUserCode.Text = "内部编码";
-			this.colUserCode.Width = 300;
+			this.colUserCode.Width = 150;
 			// 
 			// openFileDialog
 			// 

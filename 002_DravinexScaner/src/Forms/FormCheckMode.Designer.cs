@@ -108,27 +108,27 @@ namespace Dravinex.Scaner.Forms
 			// colBarcode
 			// 
 			this.colBarcode.Text = "条形码";
-			this.colBarcode.Width = 200;
+			this.colBarcode.Width = 110;
 			// 
 			// colInnerCode
 			// 
 			this.colInnerCode.Text = "内部编码";
-			this.colInnerCode.Width = 160;
+			this.colInnerCode.Width = 80;
 			// 
 			// colQuantity
 			// 
 			this.colQuantity.Text = "盘点数量";
-			this.colQuantity.Width = 110;
+			this.colQuantity.Width = 60;
 			// 
 			// colSendBy
 			// 
 			this.colSendBy.Text = "盘点人";
-			this.colSendBy.Width = 120;
+			this.colSendBy.Width = 60;
 			// 
 			// colTime
 			// 
 			this.colTime.Text = "盘点时间";
-			this.colTime.Width = 240;
+			this.colTime.Width = 110;
 			// 
 			// timerRefresh
 			// 

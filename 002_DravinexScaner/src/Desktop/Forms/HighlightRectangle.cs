@@ -5,14 +5,13 @@ using System.Windows.Forms;
 namespace Dravinex.Scaner.Desktop.Forms
 {
     /// <summary>
-    /// 屏幕上 Location 周围的红色边框，Visible 时显示。边框由四个无边框的置顶窗口组成。
+    /// 屏幕上 Location 内沿的红色边框，Visible 时显示。边框是一个无边框的置顶窗口，其 Region 只留下边框。
     /// </summary>
     public class HighlightRectangle : IDisposable
     {
         private const int Thickness = 3;
-        private readonly EdgeForm[] edges = { new EdgeForm(), new EdgeForm(), new EdgeForm(), new EdgeForm() };
+        private readonly FrameForm frame = new FrameForm();
         private Rectangle location;
-        private bool visible;
 
         public Rectangle Location
         {
@@ -20,37 +19,27 @@ namespace Dravinex.Scaner.Desktop.Forms
             set
             {
                 location = value;
-                edges[0].Bounds = new Rectangle(value.Left - Thickness, value.Top - Thickness, value.Width + 2 * Thickness, Thickness);
-                edges[1].Bounds = new Rectangle(value.Left - Thickness, value.Bottom, value.Width + 2 * Thickness, Thickness);
-                edges[2].Bounds = new Rectangle(value.Left - Thickness, value.Top, Thickness, value.Height);
-                edges[3].Bounds = new Rectangle(value.Right, value.Top, Thickness, value.Height);
+                var region = new Region(new Rectangle(Point.Empty, value.Size));
+                region.Exclude(new Rectangle(Thickness, Thickness, value.Width - 2 * Thickness, value.Height - 2 * Thickness));
+                frame.Bounds = value;
+                frame.Region = region;
             }
         }
 
         public bool Visible
         {
-            get { return visible; }
-            set
-            {
-                visible = value;
-                foreach (var edge in edges)
-                {
-                    edge.Visible = value;
-                }
-            }
+            get { return frame.Visible; }
+            set { frame.Visible = value; }
         }
 
         public void Dispose()
         {
-            foreach (var edge in edges)
-            {
-                edge.Dispose();
-            }
+            frame.Dispose();
         }
 
-        private class EdgeForm : Form
+        private class FrameForm : Form
         {
-            public EdgeForm()
+            public FrameForm()
             {
                 FormBorderStyle = FormBorderStyle.None;
                 BackColor = Color.Red;
