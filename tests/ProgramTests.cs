@@ -5,9 +5,11 @@ using Dravinex.Scaner.Forms;
 using Dravinex.Scaner.Models;
 using System;
 using System.Collections.Generic;
+using System.Drawing;
 using System.Linq;
 using System.Net.Http;
 using System.Reflection;
+using System.Runtime.InteropServices;
 using System.Threading.Tasks;
 using System.Windows.Forms;
 using Xunit;
@@ -301,20 +303,45 @@ namespace Dravinex.Tests
         }
 
         [Fact]
-        public void LocatingTheInputFramesTheElementUnderThePointer()
+        public void LocatingTheInputFramesTheElementUnderThePointerUntilAClickEndsIt()
         {
             Ui.Run(async () =>
             {
+                MyPoint p;
+                WindowsApi.GetCursorPos(out p);
+                var hook = (WindowsApi.HookProc)typeof(App).GetField("_hookProc", BindingFlags.Static | BindingFlags.NonPublic).GetValue(null);
+                Action<int> click = message =>
+                {
+                    var data = Marshal.AllocHGlobal(Marshal.SizeOf(typeof(MouseHookStruct)));
+                    Marshal.StructureToPtr(new MouseHookStruct() { point = p }, data, false);
+                    hook(0, new IntPtr(message), data);
+                    Marshal.FreeHGlobal(data);
+                };
+                var other = new TextBox() { Dock = DockStyle.Top };
+                var box = new TextBox() { Multiline = true, Dock = DockStyle.Fill };
+                using (var target = new Form() { StartPosition = FormStartPosition.Manual, Bounds = new Rectangle(p.X - 100, p.Y - 100, 200, 200) })
                 using (var form = new FormMain())
                 {
-                    Click(form, "tsmiPosition");
-                    Assert.True(AppState.CaptureFocus);
+                    target.Controls.Add(box);
+                    target.Controls.Add(other);
+                    target.Show();
                     var highlight = Ui.Field<HighlightRectangle>(form, "_highlight");
-                    await Ui.Until(() => highlight.Visible);
-                    Assert.Equal(Screen.PrimaryScreen.Bounds, highlight.Location);
-                    AppState.CaptureFocus = false;
-                    await Ui.Until(() => !highlight.Visible);
-                    AppState.LocationAutomationElement = null;
+                    foreach (var message in new[] { 0x0201, 0x0204 })
+                    {
+                        target.Activate();
+                        other.Focus();
+                        Click(form, "tsmiPosition");
+                        Assert.True(AppState.CaptureFocus);
+                        await Ui.Until(() => highlight.Visible && highlight.Location == box.RectangleToScreen(box.ClientRectangle));
+                        await Task.Delay(300);
+                        click(message);
+                        Assert.False(AppState.CaptureFocus);
+                        Assert.Equal(IntPtr.Zero, AppState.HookHandle);
+                        // A left click chooses the element under the pointer; a right click chooses nothing.
+                        Assert.Equal(message == 0x0201, box.Focused);
+                        await Ui.Until(() => !highlight.Visible);
+                        Click(form, "tsmiPosition");
+                    }
                 }
             });
         }

@@ -1,6 +1,7 @@
 // Stand-in for System.Windows.Automation (UI Automation), which Mono does not have. Only the members
 // that the program calls. Its elements are the Windows Forms controls of this process: the root
-// element is the primary screen, every element belongs to this process and has keyboard focus.
+// element is the primary screen, every element belongs to this process and has keyboard focus, and
+// a form is hit only where its Region (if any) holds the point.
 using System.Diagnostics;
 using System.Linq;
 using System.Windows.Forms;
@@ -35,11 +36,13 @@ namespace System.Windows.Automation
 
         /// <summary>
         /// The innermost visible control of this process under the screen point, else the root element.
+        /// As Windows hit-testing does, it passes over a form whose Region does not hold the point.
         /// </summary>
         public static AutomationElement FromPoint(Point pt)
         {
             var point = new System.Drawing.Point((int)pt.X, (int)pt.Y);
-            Control found = Application.OpenForms.Cast<Form>().LastOrDefault(f => f.Visible && f.Bounds.Contains(point));
+            Control found = Application.OpenForms.Cast<Form>().LastOrDefault(f => f.Visible && f.Bounds.Contains(point)
+                && (f.Region == null || f.Region.IsVisible(point.X - f.Left, point.Y - f.Top)));
             for (var child = found; child != null; child = child.GetChildAtPoint(child.PointToClient(point)))
             {
                 found = child;
