@@ -14,7 +14,11 @@ if [ -z "$SCANER_SERVLET_URL" ]; then
   fi
 fi
 cd "$root/002_DravinexScaner/bin/Debug/net48"
+# Mono names another process after the file it runs from, so the program runs through a copy of the
+# runtime named after it, for Program.CheckRunning to find a copy already running. A running
+# executable cannot be overwritten: the copy is made only when it is missing.
+[ -e DravinexScaner ] || cp "$(readlink -f "$(command -v mono)")" DravinexScaner
 if [ -n "$DISPLAY" ]; then
-  exec mono DravinexScaner.exe
+  exec ./DravinexScaner DravinexScaner.exe
 fi
-exec xvfb-run -a -s "-screen 0 1280x1024x24" sh -c 'openbox & exec mono DravinexScaner.exe'
+exec xvfb-run -a -s "-screen 0 1280x1024x24" sh -c 'openbox & exec ./DravinexScaner DravinexScaner.exe'
