@@ -86,6 +86,7 @@ namespace Dravinex.Tests
             {
                 var linkId = UserSettings.Instance.LinkId;
                 var log = Path.Combine(Application.UserAppDataPath, "logs", linkId + ".txt");
+                Func<string[]> loggedBarcodes = () => File.ReadAllLines(log).Select(l => l.Split(',')[2].Trim('"')).ToArray();
                 AppState.CheckList.Clear();
                 var form = new FormCheckMode();
                 form.Show();
@@ -98,7 +99,6 @@ namespace Dravinex.Tests
                 var rows = ProgramTests.Item<ListView>(form, "lvCheckList").Items;
                 await Ui.Until(() => rows.Count == 2);
                 Assert.Equal(new[] { "C-1", "2" }, new[] { rows[0].SubItems[0].Text, rows[0].SubItems[2].Text.TrimEnd('0', '.') });
-                await ProgramTests.StopListening(null);
 
                 await Ui.Until(() => File.Exists(log) && File.ReadAllLines(log).Length == 2, 15);
                 var logged = File.ReadAllLines(log)[1].Split(',');
@@ -117,6 +117,26 @@ namespace Dravinex.Tests
                 AppState.CheckList.Clear();
                 await App.LoadInitDataAsync();
                 Assert.Equal(new[] { 2m, 1.5m }, AppState.CheckList.Select(b => b.Quantity));
+                await Ui.Until(() => File.ReadAllLines(log).Length == 2, 15);
+
+                // Check mode switched on with an empty list, as after a start with it off: the list
+                // is first restored from the log, and later barcodes are logged after it.
+                var checkMode = ProgramTests.Item<CheckBox>(form, "chkCheckMode");
+                checkMode.Checked = false;
+                AppState.CheckList.Clear();
+                // The import's backup copy of the log is named by the second.
+                await Task.Delay(1100);
+                checkMode.Checked = true;
+                foreach (var barcode in new[] { "B1", "B2", "B3" })
+                {
+                    server.PushBarcode(linkId, barcode);
+                }
+                await Ui.Until(() => loggedBarcodes().Contains("B3"), 25);
+                var all = new[] { "C-1", "C-2", "B1", "B2", "B3" };
+                Assert.Equal(all, loggedBarcodes());
+                Assert.Equal(all, AppState.CheckList.Select(b => b.Barcode));
+                await ProgramTests.StopListening(null);
+
                 File.AppendAllText(log, "\"C-3\",\"1\",\"C-3\",\"\",\"\"\n");
                 AppState.CheckList.Clear();
                 CheckDataLogger.ClearLogger(linkId);
@@ -125,7 +145,7 @@ namespace Dravinex.Tests
                 ProgramTests.Item<CheckBox>(form, "chkCheckMode").Checked = false;
                 Assert.False(AppState.CheckMode);
                 form.Dispose();
-            }, 60);
+            }, 90);
         }
 
         [Fact]

@@ -23,6 +23,8 @@ namespace Dravinex.Scaner
             if (running > 0)
                 return;
             CheckDataLogger.linkId = linkId;
+            //从最后一次保存索引开始
+            index = UserSettings.Instance.SavedIndex;
             //保存数据到本地
             Task.Factory.StartNew(() =>
             {

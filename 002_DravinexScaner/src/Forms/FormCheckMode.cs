@@ -28,9 +28,14 @@ namespace Dravinex.Scaner.Forms
                 return;
             }
             AppState.CheckMode = chkCheckMode.Checked;
-            // The logger keeps the check list in the local log while check mode is on.
+            // The logger keeps the check list in the local log while check mode is on. An empty list
+            // is first restored from the local log of the link id, as at a start in check mode.
             if (AppState.CheckMode)
             {
+                if (AppState.CheckList.Count == 0)
+                {
+                    AppUtilities.ImportLocalCheckDataByLinkId(UserSettings.Instance.LinkId);
+                }
                 CheckDataLogger.StartLogger(UserSettings.Instance.LinkId);
             }
             else
