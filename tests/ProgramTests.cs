@@ -145,8 +145,18 @@ namespace Dravinex.Tests
                 await Ui.Until(() => button.Text.StartsWith("等待关联("));
                 Assert.Equal(linkId, Item<TextBox>(form, "txtLinkId").Text);
                 server.Post("desktop/unlink", new { Id = linkId });
+                // After a timeout the start waits once more, and that wait times out at once.
+                await Ui.Until(() => button.Text == "等待超时，继续等待" && AppState.LinkState == LinkState.Timeout);
+                // The countdown ended with the wait, and a click waits again (on an id that the
+                // server knows, so that the wait lasts) counting down from the full timeout.
+                await Task.Delay(1500);
+                Assert.Equal("等待超时，继续等待", button.Text);
+                UserSettings.Instance.LinkId = server.NewLinkId();
+                button.PerformClick();
+                await Ui.Until(() => button.Text.StartsWith("等待关联("));
+                Assert.Equal("等待关联(59秒)", button.Text);
+                server.Post("desktop/unlink", new { Id = UserSettings.Instance.LinkId });
                 await Ui.Until(() => button.Text == "等待超时，继续等待");
-                Assert.Equal(LinkState.Timeout, AppState.LinkState);
                 form.Dispose();
             });
         }

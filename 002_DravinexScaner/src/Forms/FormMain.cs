@@ -169,8 +169,8 @@ namespace Dravinex.Scaner.Forms
             try
             {
                 // Waits up to 60 seconds for a phone to link. A count above zero means linked.
-                // Zero or an exception is treated as a timeout, so the button offers to keep
-                // waiting.
+                // Zero or an exception is treated as a timeout, so the countdown stops and the
+                // button offers to keep waiting.
                 int count = await ServletApi.QueryLinkedAsync(UserSettings.Instance.LinkId, TimeSpan.FromSeconds(60));
                 if (count > 0)
                 {
@@ -187,12 +187,16 @@ namespace Dravinex.Scaner.Forms
                 }
                 else
                 {
+                    timerPendingLink.Stop();
+                    this.waitingSeconds = UserSettings.Instance.PendingLinkTimeout;
                     AppState.LinkState = LinkState.Timeout;
                     btnBuildId.Text = "等待超时，继续等待";
                 }
             }
             catch
             {
+                timerPendingLink.Stop();
+                this.waitingSeconds = UserSettings.Instance.PendingLinkTimeout;
                 AppState.LinkState = LinkState.Timeout;
                 btnBuildId.Text = "等待超时，继续等待";
             }
@@ -397,9 +401,9 @@ namespace Dravinex.Scaner.Forms
 
         /// <summary>
         /// Read once when the form is built. Each 1000 ms tick shows the value after decrementing,
-        /// so a timeout of 60 shows 59 down to 0, then the count is reset. Stopping the timer
-        /// elsewhere leaves the count where it was. A setting of zero or less never reaches zero
-        /// here.
+        /// so a timeout of 60 shows 59 down to 0, then the count is reset. A wait that ends without
+        /// a link also resets it; the stop once a phone links leaves the count where it was. A
+        /// setting of zero or less never reaches zero here.
         /// </summary>
         private int waitingSeconds = UserSettings.Instance.PendingLinkTimeout;
         private void timerPendingLink_Tick(object sender, EventArgs e)
