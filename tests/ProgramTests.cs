@@ -343,6 +343,7 @@ namespace Dravinex.Tests
                         Click(form, "tsmiPosition");
                         Assert.True(AppState.CaptureFocus);
                         await Ui.Until(() => highlight.Visible && highlight.Location == box.RectangleToScreen(box.ClientRectangle));
+                        // Further ticks must keep the element, not take the frame drawn over it.
                         await Task.Delay(300);
                         click(message);
                         Assert.False(AppState.CaptureFocus);
