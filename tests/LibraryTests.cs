@@ -149,6 +149,13 @@ namespace Dravinex.Tests
             pool.Dispose();
             Assert.True(first.Disposed);
             Assert.False(foreign.Disposed);
+
+            // Objects created on several threads at once are all kept for disposal.
+            var made = new System.Collections.Concurrent.ConcurrentBag<Counted>();
+            var shared = new ObjectPool<Counted>(true, () => { var c = new Counted(); made.Add(c); return c; });
+            System.Threading.Tasks.Parallel.For(0, 500000, i => shared.Get());
+            shared.Dispose();
+            Assert.All(made, c => Assert.True(c.Disposed));
         }
 
         [Fact]
@@ -199,6 +206,15 @@ namespace Dravinex.Tests
             var earlier = GuidUtils.GenerateComb();
             System.Threading.Thread.Sleep(20);
             Assert.True(string.CompareOrdinal(earlier.ToString(), GuidUtils.GenerateComb().ToString()) < 0);
+            // Two combs of the same time unit (the first 12 digits) differ in their random part.
+            string a, b;
+            do
+            {
+                a = GuidUtils.GenerateComb().ToString("N");
+                b = GuidUtils.GenerateComb().ToString("N");
+            }
+            while (a.Substring(0, 12) != b.Substring(0, 12));
+            Assert.True(Enumerable.Range(12, 20).Count(i => a[i] != b[i]) > 8, a + " " + b);
         }
 
         [Fact]
@@ -207,7 +223,8 @@ namespace Dravinex.Tests
             var uri = new Uri("http://host/p?a=x%20y&b=1").BuildUri(new NameValueCollection { { "b", null }, { "c", "中 文" } });
             Assert.Equal("?a=x+y&c=%e4%b8%ad+%e6%96%87", uri.Query, ignoreCase: true);
             Assert.Equal("?a=2", new Uri("http://host/p?a=1").BuildUri(new { a = 2 }).Query);
-            Assert.Equal("http://host/a/c", new Uri("http://host/a/b").Combine("c").ToString());
+            Assert.Equal("http://host/a/b/c", new Uri("http://host/a/b").Combine("c").ToString());
+            Assert.Equal("http://host/api/a/b", new Uri("http://host/api/").Combine("a", "b").ToString());
             Assert.Equal("http://host/a/b/c/d", new Uri("http://host/a/").Combine("b/", "c/d").ToString());
             Assert.Equal("x", HttpUtils.ParseQueryString("?k=x&k2", true, Encoding.UTF8)["k"]);
         }
@@ -266,6 +283,7 @@ namespace Dravinex.Tests
             Assert.Equal(12, "12".ConvertTo<int>());
             Assert.Equal(7, "x".ConvertTo(7));
             Assert.Equal(new[] { "Name", "Count", "Extra" }, new Source().BuildDictionary().Keys);
+            Assert.Equal(new[] { "Length" }, "ab".BuildDictionary().Keys);
 
             var time = new DateTime(1970, 1, 1, 0, 0, 10, DateTimeKind.Utc);
             Assert.Equal(10, time.ToUnixTime().Ticks);
@@ -273,6 +291,7 @@ namespace Dravinex.Tests
 
             Assert.Equal(1024, FileUtils.ParseToByteLength("1KiB"));
             Assert.Equal(1500, FileUtils.ParseToByteLength("1.5KB"));
+            Assert.Equal(1234, FileUtils.ParseToByteLength("1234"));
             Assert.Equal("1.500 MiB", FileUtils.ToBinaryUnitString(1572864));
             Assert.Equal("2.500 MB", FileUtils.ToDecimalUnitString(2500000));
         }

@@ -19,11 +19,21 @@ namespace Dravinex.ComponentModel
 
         protected override void InsertItem(int index, TNode item)
         {
-            // Insert does not reject nodes that already have a parent; that node's Parent is
-            // simply moved to Owner.
+            // Like replacement, insert requires a detached node, so that a node is the child of one
+            // parent only; the owner and its ancestors are refused too, as they would make a cycle.
             if (item == null)
             {
                 throw new ArgumentNullException("item");
+            }
+
+            if (item.Parent != null)
+            {
+                throw new ArgumentException("添加的节点的Parent必须为null", "item");
+            }
+
+            if (item == Owner || Owner.GetParents().Contains(item))
+            {
+                throw new ArgumentException("添加的节点不能是Owner或其上级节点", "item");
             }
 
             base.InsertItem(index, item);

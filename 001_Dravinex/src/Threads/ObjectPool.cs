@@ -45,7 +45,11 @@ namespace Dravinex.Threads
                 // elsewhere are never disposed here.
                 if (this.disposeObjects != null && obj is IDisposable)
                 {
-                    this.disposeObjects.Add((IDisposable)obj);
+                    // Get may run on several threads at once; the list is not thread-safe.
+                    lock (this.disposeObjects)
+                    {
+                        this.disposeObjects.Add((IDisposable)obj);
+                    }
                 }
             }
 

@@ -21,8 +21,10 @@ namespace Dravinex.Utilities
 		{
 			// The unit must exactly match one of the names in the tables, and the match is
 			// case-sensitive. Any other unit falls through and the number is taken as bytes.
-			var match = Regex.Match(size, @"(?<NUMBER>(\d+)?(\.\d+)?)\s*(?<UNIT>\w+)");
-			if (!match.Success)
+			// The unit may be empty, so that a bare number is not split to give its last digit as
+			// the unit; a size with neither number nor unit is still refused.
+			var match = Regex.Match(size, @"(?<NUMBER>(\d+)?(\.\d+)?)\s*(?<UNIT>\w*)");
+			if (!match.Success || match.Length == 0)
 				throw new ArgumentException("不是有效的计算机容量单位", "size");
 			var number = ObjectUtils.ConvertTo<decimal>(match.Groups["NUMBER"].Value);
 			var unit = match.Groups["UNIT"].Value;

@@ -27,10 +27,8 @@ namespace Dravinex.Utilities
 			// hardware, so the low bytes taken below come last.
 			Array.Reverse(daysBytes);
 			Array.Reverse(msecsBytes);
-			// The low 2 day bytes and low 4 time bytes are written both at the start and at the
-			// end of the 16 bytes. Random bytes remain only at indexes 6 to 9.
-			Array.Copy(daysBytes, daysBytes.Length - 2, bytes, 0, 2);
-			Array.Copy(msecsBytes, msecsBytes.Length - 4, bytes, 2, 4);
+			// The low 2 day bytes and low 4 time bytes are written at the end of the 16 bytes; the
+			// first 10 bytes stay random, so combs made within one time unit still differ.
 			Array.Copy(daysBytes, daysBytes.Length - 2, bytes, bytes.Length - 6, 2);
 			Array.Copy(msecsBytes, msecsBytes.Length - 4, bytes, bytes.Length - 4, 4);
 			return GetOrderGuid(new Guid(bytes));

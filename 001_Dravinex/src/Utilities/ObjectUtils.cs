@@ -69,8 +69,13 @@ namespace Dravinex.Utilities
 
             foreach (PropertyInfo propertyInfo in properties)
             {
-                // An indexer property would need index arguments here, and a getter that throws
-                // makes the whole conversion throw.
+                // An indexer property would need index arguments here, so it is skipped; a getter
+                // that throws makes the whole conversion throw.
+                if (propertyInfo.GetIndexParameters().Length > 0)
+                {
+                    continue;
+                }
+
                 var propertyValue = propertyInfo.GetValue(value);
                 // Add throws on a repeated name, which can happen when a derived type hides a base
                 // property with new.

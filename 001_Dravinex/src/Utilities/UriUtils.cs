@@ -124,9 +124,15 @@ namespace Dravinex.Utilities
 
             foreach (string path in paths)
             {
-                // Each step resolves relative to the previous URI with standard rules. Without a
-                // trailing slash the last segment is replaced, and a path that begins with "/"
-                // replaces the whole path.
+                // Each step resolves relative to the previous URI with standard rules, after a
+                // trailing slash is put on its path, so that the piece is appended to the last
+                // segment instead of replacing it. A path that begins with "/" replaces the whole
+                // path.
+                if (!combinedUri.AbsolutePath.EndsWith("/", StringComparison.Ordinal))
+                {
+                    combinedUri = new Uri(combinedUri.GetLeftPart(UriPartial.Path) + "/");
+                }
+
                 combinedUri = new Uri(combinedUri, path);
             }
 
