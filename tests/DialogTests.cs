@@ -43,6 +43,8 @@ namespace Dravinex.Tests
             var setup = Path.Combine(folder, "server", "setup.exe");
             Directory.CreateDirectory(Path.GetDirectoryName(setup));
             File.WriteAllBytes(setup, Enumerable.Range(0, 5000).Select(i => (byte)i).ToArray());
+            // A larger file of the same name from an earlier download is replaced whole.
+            File.WriteAllBytes(Path.Combine(folder, "setup.exe"), new byte[9000]);
             var installer = NewerVersionOnTheServer(setup);
             Ui.Run(() =>
             {
@@ -135,6 +137,19 @@ namespace Dravinex.Tests
                 var all = new[] { "C-1", "C-2", "B1", "B2", "B3" };
                 Assert.Equal(all, loggedBarcodes());
                 Assert.Equal(all, AppState.CheckList.Select(b => b.Barcode));
+
+                // Switched off and on again at once for another link, whose log cannot be written at
+                // first: the barcode goes to that link's log alone, once it can be written.
+                checkMode.Checked = false;
+                UserSettings.Instance.LinkId = server.NewLinkId();
+                var nextLog = Path.Combine(Application.UserAppDataPath, "logs", UserSettings.Instance.LinkId + ".txt");
+                Directory.CreateDirectory(nextLog);
+                checkMode.Checked = true;
+                server.PushBarcode(UserSettings.Instance.LinkId, "N1");
+                await Task.Delay(12000);
+                Directory.Delete(nextLog);
+                await Ui.Until(() => File.Exists(nextLog) && File.ReadAllText(nextLog).Contains("N1"), 15);
+                Assert.Equal(all, loggedBarcodes());
                 await ProgramTests.StopListening(null);
 
                 File.AppendAllText(log, "\"C-3\",\"1\",\"C-3\",\"\",\"\"\n");
@@ -160,6 +175,9 @@ namespace Dravinex.Tests
                 sheet.CreateRow(i).CreateCell(0).SetCellValue(cells[i][0]);
                 sheet.GetRow(i).CreateCell(1).SetCellValue(cells[i][1]);
             }
+            // Numeric cells, such as a barcode of digits, give their number as text.
+            sheet.CreateRow(3).CreateCell(0).SetCellValue(6901234567892d);
+            sheet.GetRow(3).CreateCell(1).SetCellValue(1001d);
             using (var stream = File.Create(xlsx))
             {
                 workbook.Write(stream);
@@ -172,9 +190,10 @@ namespace Dravinex.Tests
                 using (var form = new FormBarcodeConvert())
                 {
                     await form.ImportAsync(xlsx);
-                    Assert.Equal(2, ProgramTests.Item<ListView>(form, "lvMappers").Items.Count);
+                    Assert.Equal(3, ProgramTests.Item<ListView>(form, "lvMappers").Items.Count);
                     Assert.Equal("IN-X2", App.ConvertToUserCode("X-2"));
-                    Assert.Equal("已导入2条，已上传2条", ProgramTests.Item<Label>(form, "lblMessage").Text);
+                    Assert.Equal("1001", App.ConvertToUserCode("6901234567892"));
+                    Assert.Equal("已导入3条，已上传3条", ProgramTests.Item<Label>(form, "lblMessage").Text);
 
                     await form.ImportAsync(csv);
                     Assert.Equal(new[] { "Y-1:IN-Y1", "Y-2:IN-Y2" }, AppState.BarcodeMapperList.Select(m => m.Barcode + ":" + m.UserCode));

@@ -294,6 +294,11 @@ namespace Dravinex.Tests
                 var balloon = Application.OpenForms.Cast<Form>().First(f => f.Text.Contains("等待发出条码数:2"));
                 Assert.Contains("关联状态:已关联", balloon.Text);
                 Assert.Contains("运行状态:暂停", balloon.Text);
+
+                // With the server down the balloon still shows the states, and the error.
+                Environment.SetEnvironmentVariable("SCANER_SERVLET_URL", "http://127.0.0.1:1");
+                Raise(form, "notifyIcon_MouseClick", form, new MouseEventArgs(MouseButtons.Left, 1, 0, 0, 0));
+                await Ui.Until(() => Application.OpenForms.Cast<Form>().Any(f => f.Text.Contains("关联状态:已关联") && !f.Text.Contains("等待发出条码数")));
                 await StopListening(form);
             });
         }

@@ -346,7 +346,7 @@ namespace Dravinex.Scaner
                 {
                     var info = new CursorInfo();
                     WindowsApi.GetCursorInfo(ref info);
-                    WindowsApi.SetSystemCursor(WindowsApi.LoadCursor(info.hWndCursor, 32515), 32512);
+                    WindowsApi.SetSystemCursor(WindowsApi.LoadCursor(IntPtr.Zero, 32515), 32512);
                     AppState.CaptureFocus = true;
                     var hModule = WindowsApi.GetModuleHandle(module.ModuleName);
                     AppState.HookHandle = WindowsApi.SetWindowsHookEx(14, _hookProc, hModule, 0);
@@ -372,7 +372,7 @@ namespace Dravinex.Scaner
                 var wnd = WindowsApi.WindowFromPoint(point);
                 var info = new CursorInfo();
                 WindowsApi.GetCursorInfo(ref info);
-                WindowsApi.SetSystemCursor(WindowsApi.LoadCursor(info.hWndCursor, 32515), 32512);
+                WindowsApi.SystemParametersInfo(0x0057, 0, IntPtr.Zero, 0);//SPI_SETCURSORS，恢复系统光标
                 WindowsApi.UnhookWindowsHookEx(AppState.HookHandle);
                 AppState.CaptureFocus = false;
                 AppState.HookHandle = IntPtr.Zero;
@@ -382,7 +382,7 @@ namespace Dravinex.Scaner
                 var wnd = WindowsApi.WindowFromPoint(point);
                 var info = new CursorInfo();
                 WindowsApi.GetCursorInfo(ref info);
-                WindowsApi.SetSystemCursor(WindowsApi.LoadCursor(info.hWndCursor, 32515), 32512);
+                WindowsApi.SystemParametersInfo(0x0057, 0, IntPtr.Zero, 0);//SPI_SETCURSORS，恢复系统光标
                 WindowsApi.UnhookWindowsHookEx(AppState.HookHandle);
                 AppState.CaptureFocus = false;
                 AppState.HookHandle = IntPtr.Zero;
@@ -421,6 +421,7 @@ namespace Dravinex.Scaner
                     var oldPen = WindowsApi.SelectObject(hdc, pen);
                     WindowsApi.Rectangle(hdc, (int)currentRect.Left, (int)currentRect.Top, (int)currentRect.Right, (int)currentRect.Bottom);
                     WindowsApi.SelectObject(hdc, oldPen);
+                    WindowsApi.DeleteObject(pen);
                 }
 
                 var rectPen = WindowsApi.CreatePen(0, 3, System.Drawing.ColorTranslator.ToWin32(Color.Red));
@@ -428,6 +429,7 @@ namespace Dravinex.Scaner
                 var rectOldPen = WindowsApi.SelectObject(hdc, rectPen);
                 WindowsApi.Rectangle(hdc, (int)rect.Left, (int)rect.Top, (int)rect.Right, (int)rect.Bottom);
                 WindowsApi.SelectObject(hdc, rectOldPen);
+                WindowsApi.DeleteObject(rectPen);
             }
             finally
             {
@@ -440,6 +442,7 @@ namespace Dravinex.Scaner
             var hwndDseltop = WindowsApi.GetDesktopWindow();
             var hdc = WindowsApi.GetWindowDC(hwndDseltop);
             var screenRect = AutomationElement.RootElement.Current.BoundingRectangle;
+            WindowsApi.ReleaseDC(hwndDseltop, hdc);
         }
 
         public static void FirstStartup()
@@ -457,6 +460,7 @@ namespace Dravinex.Scaner
             try
             {
                 var process = Process.Start("notepad.exe");
+                process.WaitForInputIdle();
                 var hwnd = process.MainWindowHandle;
                 WindowsApi.SetForegroundWindow(hwnd);
                 WindowsApi.SetFocus(hwnd);

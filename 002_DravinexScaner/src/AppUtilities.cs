@@ -4,6 +4,7 @@ using Dravinex.Scaner.Models;
 using System;
 using System.Collections.Generic;
 using System.Diagnostics;
+using System.Globalization;
 using System.IO;
 using System.Linq;
 using System.Windows.Forms;
@@ -33,8 +34,8 @@ namespace Dravinex.Scaner
                         {
                             var model = new BarcodeMapper();
                             var firstRow = sheet.GetRow(row);
-                            model.Barcode = firstRow.GetCell(0).StringCellValue;
-                            model.UserCode = firstRow.GetCell(1).StringCellValue;
+                            model.Barcode = GetCellText(firstRow.GetCell(0));
+                            model.UserCode = GetCellText(firstRow.GetCell(1));
                             result.Add(model);
                         }
                         catch { }
@@ -50,6 +51,14 @@ namespace Dravinex.Scaner
 
                 return result;
             }
+        }
+
+        /// <summary>
+        /// 单元格的文本，数字单元格(如数字条码)为其数值的文本
+        /// </summary>
+        private static string GetCellText(ICell cell)
+        {
+            return cell.CellType == CellType.Numeric ? cell.NumericCellValue.ToString(CultureInfo.InvariantCulture) : cell.StringCellValue;
         }
 
         /// <summary>

@@ -13,6 +13,7 @@ namespace Dravinex.Scaner
         private static int index = UserSettings.Instance.SavedIndex;
         private static bool stoped = false;
         private static int running = 0;
+        private static int started = 0;
 
         public static void StartLogger(string linkId)
         {
@@ -25,10 +26,11 @@ namespace Dravinex.Scaner
             CheckDataLogger.linkId = linkId;
             //从最后一次保存索引开始
             index = UserSettings.Instance.SavedIndex;
+            //先占用，立即再次启动不会开始第二个循环；停止或被新循环取代的循环在下一轮结束
+            var loop = running = ++started;
             //保存数据到本地
             Task.Factory.StartNew(() =>
             {
-                running++;
                 do
                 {
                     try
@@ -48,13 +50,14 @@ namespace Dravinex.Scaner
                                 list.Add(line);
                             }
 
-                            index = AppState.CheckList.Count;
                             var dirname = Path.Combine(Application.UserAppDataPath, "logs");
                             if (!Directory.Exists(dirname))
                             {
                                 Directory.CreateDirectory(dirname);
                             }
                             File.AppendAllLines(Path.Combine(dirname, linkId + ".txt"), list);
+                            //写入成功后才前移索引，写入失败的数据在下一轮重写
+                            index += list.Count;
                             //记录最后一次保存索引
                             UserSettings.Instance.SavedIndex = index;
                         }
@@ -64,8 +67,8 @@ namespace Dravinex.Scaner
                     }
 
                     Thread.Sleep(10000);
-                } while (!stoped);
-                running--;
+                } while (!stoped && running == loop);
+                Interlocked.CompareExchange(ref running, 0, loop);
             });
         }
 

@@ -96,12 +96,19 @@ namespace Dravinex.Scaner
 
         private static void CurrentDomain_UnhandledException(object sender, UnhandledExceptionEventArgs e)
         {
-            Task
+            // A thread without a synchronization context (a background thread) shows the message on
+            // the thread pool and waits for it, since the process may end once this handler returns.
+            var background = System.Threading.SynchronizationContext.Current == null;
+            var shown = Task
                 .Run(() => System.Threading.Thread.Sleep(500))
                 .ContinueWith(cancel =>
                 {
                     MessageBox.Show(e.ExceptionObject.ToString(), "严重错误", MessageBoxButtons.OK, MessageBoxIcon.Error);
-                }, TaskScheduler.FromCurrentSynchronizationContext());
+                }, background ? TaskScheduler.Default : TaskScheduler.FromCurrentSynchronizationContext());
+            if (background)
+            {
+                shown.Wait();
+            }
         }
 
         private static void Application_ThreadException(object sender, System.Threading.ThreadExceptionEventArgs e)

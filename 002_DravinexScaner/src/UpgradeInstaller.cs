@@ -103,7 +103,7 @@ namespace Dravinex.Scaner
                 var fileInfo = new FileInfo(uri.PathAndQuery);
 
                 string downloadFile = Path.Combine(downloadFolder, fileInfo.Name);
-                using (var writeStream = File.OpenWrite(downloadFile))//文件流对象用来写文件  
+                using (var writeStream = File.Create(downloadFile))//文件流对象用来写文件，清空同名的旧文件  
                 {
                     //创建请求用来下载数据  
                     using (var webResponse = await ((HttpWebRequest)WebRequest.Create(uri)).GetResponseAsync())

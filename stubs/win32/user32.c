@@ -106,6 +106,7 @@ int GetCursorPos(POINT *p)
 
 int GetCursorInfo(CURSORINFO *info) { info->flags = 1; info->hCursor = 1; info->ptScreenPos.x = 0; info->ptScreenPos.y = 0; return 1; }
 int SetSystemCursor(intptr_t cursor, uint32_t id) { return 1; }
+int SystemParametersInfoW(uint32_t action, uint32_t param, void *value, uint32_t flags) { return 1; }
 intptr_t LoadCursorW(intptr_t instance, intptr_t name) { return 1; }
 int SetForegroundWindow(intptr_t hwnd) { return 1; }
 intptr_t SetFocus(intptr_t hwnd) { return hwnd; }

@@ -537,9 +537,17 @@ namespace Dravinex.Scaner.Forms
 
                 }
                 // This is the number of barcodes the server still holds for this link id, shown
-                // alongside the local states.
-                int cachedCount = await ServletApi.QueryCachedCountAsync(UserSettings.Instance.LinkId);
-                sb.AppendLine(string.Format("等待发出条码数:{0}", cachedCount));
+                // alongside the local states; when the server cannot tell it, its error is shown
+                // instead.
+                try
+                {
+                    int cachedCount = await ServletApi.QueryCachedCountAsync(UserSettings.Instance.LinkId);
+                    sb.AppendLine(string.Format("等待发出条码数:{0}", cachedCount));
+                }
+                catch (Exception ex)
+                {
+                    sb.AppendLine(ex.Message);
+                }
                 notifyIcon.ShowBalloonTip(2000, "信息提示", sb.ToString(), ToolTipIcon.Info);
             }
         }

@@ -29,6 +29,9 @@ namespace Dravinex.Scaner.Desktop.Api
         [DllImport("user32.dll")]
         public static extern bool SetSystemCursor(IntPtr hcur, uint id);
 
+        [DllImport("user32.dll", EntryPoint = "SystemParametersInfoW")]
+        public static extern bool SystemParametersInfo(uint uiAction, uint uiParam, IntPtr pvParam, uint fWinIni);
+
         [DllImport("user32.dll", EntryPoint = "LoadCursorW")]
         public static extern IntPtr LoadCursor(IntPtr hInstance, int lpCursorName);
 
@@ -73,6 +76,9 @@ namespace Dravinex.Scaner.Desktop.Api
 
         [DllImport("gdi32.dll")]
         public static extern IntPtr SelectObject(IntPtr hdc, IntPtr hgdiobj);
+
+        [DllImport("gdi32.dll")]
+        public static extern bool DeleteObject(IntPtr hObject);
 
         [DllImport("gdi32.dll")]
         public static extern bool Rectangle(IntPtr hdc, int nLeftRect, int nTopRect, int nRightRect, int nBottomRect);
