@@ -68,7 +68,6 @@ namespace Dravinex.Scaner
 
                     Thread.Sleep(10000);
                 } while (!stoped && running == loop);
-                Interlocked.CompareExchange(ref running, 0, loop);
             });
         }
 

@@ -31,7 +31,7 @@ namespace Dravinex.ComponentModel
                 throw new ArgumentException("添加的节点的Parent必须为null", "item");
             }
 
-            if (item == Owner || Owner.GetParents().Contains(item))
+            if (Owner.Closest(node => node == item) != null)
             {
                 throw new ArgumentException("添加的节点不能是Owner或其上级节点", "item");
             }
